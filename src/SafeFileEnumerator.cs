@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace MovieViewerLib
+{
+    public static class SafeFileEnumerator
+    {
+        /// <summary>
+        /// Recursion through SelectMany is deferred, so subfolders are only visited as the result
+        /// is enumerated. Exclusions must match the path exactly.
+        /// </summary>
+        public static IEnumerable<string> EnumerateDirectories(string parentDirectory, string searchPattern, SearchOption searchOpt, List<string> exclusions)
+        {
+            try
+            {
+                var dirs = Enumerable.Empty<string>();
+                if (exclusions.Contains(parentDirectory)) return dirs;
+                if (searchOpt == SearchOption.AllDirectories)
+                {
+                    dirs = Directory.EnumerateDirectories(parentDirectory).SelectMany(x => EnumerateDirectories(x, searchPattern, searchOpt, exclusions));
+                }
+                // Nested results come before this folder's own matches.
+                return dirs.Concat(Directory.EnumerateDirectories(parentDirectory, searchPattern));
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return Enumerable.Empty<string>();
+            }
+        }
+
+        public static IEnumerable<string> EnumerateFiles(string path, SearchOption searchOpt, List<string> extList, List<string> exc, int minSize)
+        {
+            try
+            {
+                var dirs = Enumerable.Empty<string>();
+                var lpath = Path.GetFileName(path);
+                // Exclusions must be lowercase to match. A folder is skipped when it, or any
+                // folder beneath it, is excluded. A drive root has an empty name and is never
+                // skipped by the "$" check.
+                if ((exc.Contains(path.ToLowerInvariant()) || exc.Where(x => x.StartsWith(path.ToLowerInvariant() + "\\")).ToList().Count > 0) || (!String.IsNullOrWhiteSpace(lpath) && lpath.StartsWith("$"))) return dirs;
+
+                if (searchOpt == SearchOption.AllDirectories)
+                {
+                    dirs = Directory.EnumerateDirectories(path).SelectMany(x => EnumerateFiles(x, searchOpt, extList, exc, minSize));
+                }
+                // Size counts whole MiB and must exceed minSize: with minSize 100, a 100.9 MiB
+                // file gives 100 and is dropped.
+                return dirs.Concat(Directory.EnumerateFiles(path, "*.*").Where(file =>
+                                                 extList.Any(x => file.EndsWith(x, StringComparison.OrdinalIgnoreCase)) && (((new FileInfo(file)).Length / 1048576) > minSize)));
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return Enumerable.Empty<string>();
+            }
+            catch (PathTooLongException)
+            {
+                // No handling
+                return Enumerable.Empty<string>();
+            }
+        }
+    }
+}
