@@ -45,6 +45,20 @@ namespace MovieViewerLib.Tests
         }
 
         [Fact]
+        public void EnumerateFilesSkipsAnExcludedFolderAndWhatLiesBeneathIt()
+        {
+            var kept = Make(MiB, "new", "a.mkv");
+            Make(MiB, "old", "inner", "b.mkv");
+            var exclusions = new List<string> { Path.Combine(root, "old").ToLowerInvariant() };
+
+            var fromRoot = SafeFileEnumerator.EnumerateFiles(root, SearchOption.AllDirectories, Movies, exclusions, 0);
+            var fromInner = SafeFileEnumerator.EnumerateFiles(Path.Combine(root, "old", "inner"), SearchOption.AllDirectories, Movies, exclusions, 0);
+
+            Assert.Equal(new[] { kept }, fromRoot);
+            Assert.Empty(fromInner);
+        }
+
+        [Fact]
         public void EnumerateDirectoriesListsNestedMatchesFirstAndSkipsExcludedFolders()
         {
             foreach (var dir in new[] { Path.Combine("m1", "m2"), Path.Combine("o", "m3"), Path.Combine("x", "m4") })
