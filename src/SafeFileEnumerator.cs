@@ -46,9 +46,9 @@ namespace MovieViewerLib
                     dirs = Directory.EnumerateDirectories(path).SelectMany(x => EnumerateFiles(x, searchOpt, extList, exc, minSize));
                 }
                 // Size counts whole MiB and must exceed minSize: with minSize 100, a 100.9 MiB
-                // file gives 100 and is dropped.
+                // file gives 100 and is dropped. A file gone before its size is read is left out.
                 return dirs.Concat(Directory.EnumerateFiles(path, "*.*").Where(file =>
-                                                 extList.Any(x => file.EndsWith(x, StringComparison.OrdinalIgnoreCase)) && (((new FileInfo(file)).Length / 1048576) > minSize)));
+                                                 extList.Any(x => file.EndsWith(x, StringComparison.OrdinalIgnoreCase)) && new FileInfo(file) is var info && info.Exists && ((info.Length / 1048576) > minSize)));
             }
             catch (UnauthorizedAccessException)
             {
