@@ -35,11 +35,11 @@ namespace MovieViewerLib
             try
             {
                 var dirs = Enumerable.Empty<string>();
-                var lpath = Path.GetFileName(path);
+                var folderName = Path.GetFileName(path);
                 // Exclusions must be lowercase to match. A folder is skipped when it, or any
                 // folder above it, is excluded. A drive root has an empty name and is never
                 // skipped by the "$" check.
-                if ((exc.Contains(path.ToLowerInvariant()) || exc.Where(x => path.ToLowerInvariant().StartsWith(x + Path.DirectorySeparatorChar)).ToList().Count > 0) || (!String.IsNullOrWhiteSpace(lpath) && lpath.StartsWith("$"))) return dirs;
+                if ((exc.Contains(path.ToLowerInvariant()) || exc.Where(x => path.ToLowerInvariant().StartsWith(x + Path.DirectorySeparatorChar)).ToList().Count > 0) || (!String.IsNullOrWhiteSpace(folderName) && folderName.StartsWith("$"))) return dirs;
 
                 if (searchOpt == SearchOption.AllDirectories)
                 {
