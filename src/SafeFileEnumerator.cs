@@ -39,7 +39,7 @@ namespace MovieViewerLib
                 // Exclusions must be lowercase to match. A folder is skipped when it, or any
                 // folder above it, is excluded. A drive root has an empty name and is never
                 // skipped by the "$" check.
-                if ((exc.Contains(path.ToLowerInvariant()) || exc.Where(x => path.ToLowerInvariant().StartsWith(x + Path.DirectorySeparatorChar)).ToList().Count > 0) || (!String.IsNullOrWhiteSpace(folderName) && folderName.StartsWith("$"))) return dirs;
+                if ((exc.Contains(path.ToLowerInvariant()) || exc.Any(x => path.ToLowerInvariant().StartsWith(x + Path.DirectorySeparatorChar))) || (!String.IsNullOrWhiteSpace(folderName) && folderName.StartsWith("$"))) return dirs;
 
                 if (searchOpt == SearchOption.AllDirectories)
                 {
